@@ -10,7 +10,8 @@ namespace Tests {
 
 /// <summary>
 /// Plays the user's part while a dialog's loop runs: one step a timer tick. A message box still
-/// open after the last step is answered No and counted, so that a test fails instead of hanging.
+/// open after the last step is answered No and counted, and a popup is cancelled, so that a test
+/// fails instead of hanging.
 /// Each step is posted, so that a step that opens a modal box doesn't hold the timer up.
 /// </summary>
 class Driver : IDisposable {
@@ -28,6 +29,8 @@ class Driver : IDisposable {
             } else if (Open<FormMessageBox>() != null) {
                 Unanswered++;
                 Open<FormMessageBox>().DialogResult = DialogResult.No;
+            } else if (Open<FormPeekNotes>() != null) {
+                Open<FormPeekNotes>().DialogResult = DialogResult.Cancel;
             }
         };
         timer.Start();
@@ -39,6 +42,11 @@ class Driver : IDisposable {
 
     public static Control Find(Control c, string name) {
         return c.Controls.Find(name, true)[0];
+    }
+
+    /// <summary>Presses the dialog's Cancel button.</summary>
+    public static void Cancel(Form f) {
+        ((Button)f.CancelButton).PerformClick();
     }
 
     /// <summary>Presses the named button of the open message box.</summary>

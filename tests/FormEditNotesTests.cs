@@ -9,20 +9,16 @@ namespace Tests {
 public class FormEditNotesTests {
     static readonly string InitPath = new AssemblyInfo().RPath + "LibFormEditNotes.Init";
 
-    static void Cancel(Form f) {
-        ((Button)f.CancelButton).PerformClick();
-    }
-
     [Fact]
     public void EscapeAsksToSave_CancelKeepsTheDialog_YesReturnsTheNotes() {
         using (FormEditNotes f = new FormEditNotes(1)) {
             f.TheNotes = "first line";
             string caption = null, question = null;
             using (Driver d = new Driver(
-                () => Cancel(f),
+                () => Driver.Cancel(f),
                 () => { caption = Driver.Open<FormMessageBox>().Text; question = Driver.Find(Driver.Open<FormMessageBox>(), "LabelText").Text; },
                 Driver.Answer("PushCancel"),
-                () => { Assert.True(f.Visible); f.TheNotes = "edited"; Cancel(f); },
+                () => { Assert.True(f.Visible); f.TheNotes = "edited"; Driver.Cancel(f); },
                 Driver.Answer("PushYes"))) {
                 Assert.Equal(DialogResult.OK, f.ShowDialog());
                 Assert.Equal(0, d.Unanswered);
@@ -36,12 +32,12 @@ public class FormEditNotesTests {
     [Fact]
     public void NoClosesWithCancel_ViewClosesWithoutAsking() {
         using (FormEditNotes f = new FormEditNotes(1))
-        using (Driver d = new Driver(() => Cancel(f), Driver.Answer("PushNo"))) {
+        using (Driver d = new Driver(() => Driver.Cancel(f), Driver.Answer("PushNo"))) {
             Assert.Equal(DialogResult.Cancel, f.ShowDialog());
             Assert.Equal(0, d.Unanswered);
         }
         using (FormEditNotes f = new FormEditNotes(1))
-        using (Driver d = new Driver(() => Cancel(f))) {
+        using (Driver d = new Driver(() => Driver.Cancel(f))) {
             f.ReadOnly = true;
             Assert.False(((Button)f.AcceptButton).Enabled);
             Assert.Equal(DialogResult.Cancel, f.ShowDialog());
