@@ -14,9 +14,6 @@ public static class Effects {
     /// <summary>Shades the face inside the edge, light at the top to clear at the bottom.</summary>
     public static void Make3dFace(Graphics g, Rectangle area) {
         Rectangle face=Rectangle.Inflate(area,-2,-2);
-        if (face.Width<=0 || face.Height<=0) {
-            return;
-        }
         using (Brush b=new LinearGradientBrush(face,Color.FromArgb(96,Color.White),
          Color.FromArgb(0,Color.White),LinearGradientMode.Vertical)) {
             g.FillRectangle(b,face);
