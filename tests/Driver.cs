@@ -23,7 +23,6 @@ class Driver : IDisposable {
         int i = 0;
         poster.CreateControl();
         timer.Tick += delegate {
-            System.Console.Error.WriteLine("tick " + i + " " + string.Join(",", Application.OpenForms.Cast<Form>().Select(x => x.Name + ":" + x.Visible)));
             if (i < steps.Length) {
                 poster.BeginInvoke(steps[i++]);
             } else if (Open<FormMessageBox>() != null) {
