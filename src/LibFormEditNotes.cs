@@ -245,8 +245,8 @@ namespace Library
 			/// </summary>
 			~MyFont()
 			{
-				// The finalizer frees the fonts; replacing font in the setters leaves the old
-				// fonts to the finalizer.
+				// The finalizer frees the fonts that were not freed before; the setters free the
+				// old fonts when they replace font.
 				Free();
 			}
 
@@ -300,7 +300,7 @@ namespace Library
 			/// <summary>
 			/// MyFont のリソースをフリーします。
 			/// </summary>
-			private void Free()
+			internal void Free()
 			{
 				foreach ( Font it in list )
 				{
@@ -342,6 +342,7 @@ namespace Library
 				float font_size = this.font.font_size;
 				// Every setter rebuilds the font and reruns the whole layout, so setting four
 				// properties lays out the text four times.
+				this.font.Free();
 				this.font = new MyFont( font_name, font_size );
 				Map();
 			}
@@ -356,6 +357,7 @@ namespace Library
 			{
 				string font_name = this.font.font_name;
 				float font_size = value;
+				this.font.Free();
 				this.font = new MyFont( font_name, font_size );
 				Map();
 			}
