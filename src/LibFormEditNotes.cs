@@ -338,12 +338,10 @@ namespace Library
 			}
 			set
 			{
-				string font_name = value;
-				float font_size = this.font.font_size;
 				// Every setter rebuilds the font and reruns the whole layout, so setting four
 				// properties lays out the text four times.
 				this.font.Free();
-				this.font = new MyFont( font_name, font_size );
+				this.font = new MyFont( value, this.font.font_size );
 				Map();
 			}
 		}
@@ -355,10 +353,8 @@ namespace Library
 			}
 			set
 			{
-				string font_name = this.font.font_name;
-				float font_size = value;
 				this.font.Free();
-				this.font = new MyFont( font_name, font_size );
+				this.font = new MyFont( this.font.font_name, value );
 				Map();
 			}
 		}
@@ -567,7 +563,7 @@ namespace Library
 				// before the word itself.
 				if ( (c == '\0') || (c == '\r') || ((c == ' ') && (u > 0)) )
 				{
-					bool no_first = (left == 0 ? false : true);
+					bool no_first = left != 0;
 					if ( t > 0 )
 					{
 						// Space runs are not measured; each space counts as space pixels. With
@@ -600,7 +596,7 @@ namespace Library
 
 						if ( no_first && left+w > this.width )
 						{
-						para.area.Width = Math.Max( para.area.Width, left );
+							para.area.Width = Math.Max( para.area.Width, left );
 							left = 0;
 							top += height;
 						}
