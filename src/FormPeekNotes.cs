@@ -89,9 +89,9 @@ public class FormPeekNotes : Form {
         Graphics g=Graphics.FromImage(base_bitmap);
         Rectangle full_area=new Rectangle(0,0,x_size,y_size);
 
-        Brush a=new SolidBrush(Color.FromKnownColor(KnownColor.InactiveCaption));
-        g.FillRectangle(a,full_area);
-        a.Dispose();
+        Brush brush=new SolidBrush(Color.FromKnownColor(KnownColor.InactiveCaption));
+        g.FillRectangle(brush,full_area);
+        brush.Dispose();
 
         g.SmoothingMode=SmoothingMode.AntiAlias;
         g.InterpolationMode=InterpolationMode.HighQualityBilinear;

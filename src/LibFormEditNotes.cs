@@ -707,13 +707,13 @@ namespace Library
 			// 幅は 320 * grow_rate で折り返し、高さは幅を上限に可視エリアを作る。
 
 			// 表示エリアを測定
-			Rectangle pc = Screen.GetWorkingArea( c_area );
+			Rectangle work_area = Screen.GetWorkingArea( c_area );
 			int go_right = c_area.Right;
-			int go_right_cap = pc.Right - c_area.Left;
+			int go_right_cap = work_area.Right - c_area.Left;
 
 			// スライドの方向を設定。
-			PopupSlide slide0_by_here = PopupSlide.By0ToOpacity100; // 起動時
-			PopupSlide slide1_to_there = PopupSlide.ByOpacity0To100; // 完了時
+			PopupSlide slide_in = PopupSlide.By0ToOpacity100; // 起動時
+			PopupSlide slide_out = PopupSlide.ByOpacity0To100; // 完了時
 
 			// ポップアップの飾りのサイズ。
 			int width_cap = 8 * 2; // ちょいと余分に確保しておこう。
@@ -749,7 +749,7 @@ namespace Library
 			if ( (width < go_right_cap) || (go_right < go_right_cap) )
 			{
 				// やってくるポップアップの地点にウィンドウが座り込む。
-				left = Math.Min( c_area.Left, pc.Right-width );
+				left = Math.Min( c_area.Left, work_area.Right-width );
 				top = Math.Max( c_area.Bottom-height, 0 );
 			}
 			else
@@ -760,8 +760,8 @@ namespace Library
 			}
 
 			// ポップアップもどき
-			FormShadow sha = new FormShadow();
-			sha.Start( parent_form );
+			FormShadow shadow = new FormShadow();
+			shadow.Start( parent_form );
 
 			// メモのポップアップ。
 			FormPeekNotes pop_winform = new FormPeekNotes( tmap,
@@ -777,22 +777,22 @@ namespace Library
 			// ポップアップ作成&開始。
 			pop_winform.Start( parent_form, left, top, width, height );
 			// The shadow is attached after Start so the popup's final bounds are known.
-			sha.ShadowTo( pop_winform );
+			shadow.ShadowTo( pop_winform );
 
 			// ポップアップもどき
-			sha.SlideIn( pop_winform, slide0_by_here );
+			shadow.SlideIn( pop_winform, slide_in );
 
 			// 閉じられるまで待つ。
 			DialogResult dr = pop_winform.Wait();
 
 			// ポップアップの終了。
-			sha.SlideOut( pop_winform, slide1_to_there );
+			shadow.SlideOut( pop_winform, slide_out );
 			// The slide-out runs before Stop so the effect plays on the still-open window.
-			sha.Stop();
+			shadow.Stop();
 			pop_winform.Stop();
 
 			// 形跡を隠滅しよう。
-			sha.Dispose();
+			shadow.Dispose();
 			pop_winform.Dispose();
 
 			return dr;
