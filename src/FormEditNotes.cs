@@ -11,7 +11,7 @@ using System.Xml;
 ///////////////////////////////////////////////////////////////////////////
 
 public class FormEditNotes : Form {
-    string IName;
+    string InitPath;
     public InitFile Init;
 
     Sizer TheSizer;
@@ -45,7 +45,7 @@ public class FormEditNotes : Form {
         LangDocument.Add(typeof(FormMessageBox));
         AssemblyInfo ass=new AssemblyInfo();
         // Settings file for this dialog's size and position, kept under the RPath folder.
-        IName=ass.RPath+"LibFormEditNotes.Init";
+        InitPath=ass.RPath+"LibFormEditNotes.Init";
         Init=new InitFile();
         TheSizer=new Sizer(this);
         GrowRate=grow_rate;
@@ -84,7 +84,7 @@ public class FormEditNotes : Form {
         TheSizer.Update(GrowRate);
         TheSizer.FormMin(GrowRate);
 
-        Init.FileLoad(IName);
+        Init.FileLoad(InitPath);
         Init.FormLoad(this);
     }
 
@@ -119,7 +119,7 @@ public class FormEditNotes : Form {
         // Settings are written only when the close goes ahead, so a vetoed close saves nothing.
         if (!e.Cancel) {
             Init.FormSave(this);
-            Init.FileSave(IName);
+            Init.FileSave(InitPath);
         }
     }
 
